@@ -1,0 +1,23 @@
+using System.Windows;
+using PDFCombiner.ViewModels;
+
+namespace PDFCombiner.Views
+{
+    public partial class CombinerWarningWindow : Window
+    {
+        /// <summary>
+        /// Supplies the list of failed files; bindings resolve once the context is set.
+        /// </summary>
+        public CombinerWarningWindow(CombinerWarningViewModel combinerWarningModelView)
+        {
+            InitializeComponent();
+            DataContext = combinerWarningModelView;
+        }
+
+        private void CloseClick(object sender, RoutedEventArgs e)
+        {
+            // Closing ends the dialog without any result.
+            Close();
+        }
+    }
+}
