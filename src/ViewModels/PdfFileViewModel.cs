@@ -510,7 +510,7 @@ namespace PDFCombiner.ViewModels
                         try
                         {
                             // Combined PDF is opened in default tool for opening PDF files.
-                            Process.Start(fileName);
+                            Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
                         }
                         catch (Exception)
                         {
@@ -535,7 +535,7 @@ namespace PDFCombiner.ViewModels
             foreach (var selectedPdfFile in this.SelectedPdfFiles)
             {
                 // Each file opens in the application associated with its file type.
-                Process.Start(selectedPdfFile.FilePath);
+                Process.Start(new ProcessStartInfo(selectedPdfFile.FilePath) { UseShellExecute = true });
             }
         }
 

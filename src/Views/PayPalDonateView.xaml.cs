@@ -1,6 +1,9 @@
 using System.ComponentModel;
+using System.Diagnostics;
+using System.Windows;
 using System.Windows.Controls;
 using PDFCombiner.Locators;
+using PDFCombiner.ViewModels;
 
 namespace PDFCombiner.Views
 {
@@ -15,6 +18,12 @@ namespace PDFCombiner.Views
                 Resources.Add("Locator", new ViewModelLocator());
             }
             InitializeComponent();
+        }
+
+        private void DonateClick(object sender, RoutedEventArgs e)
+        {
+            // The shell opens the address in the default browser.
+            Process.Start(new ProcessStartInfo(((PayPalDonateViewModel)DataContext).TargetUrl) { UseShellExecute = true });
         }
     }
 }
