@@ -15,6 +15,7 @@ namespace PDFCombiner.Views
                 Resources.Add("Locator", new ViewModelLocator());
             }
             InitializeComponent();
+            lbl_version.Content = "Version " + typeof(AboutWindowView).Assembly.GetName().Version;
         }
     }
 }

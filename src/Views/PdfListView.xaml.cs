@@ -60,6 +60,26 @@ namespace PDFCombiner.Views
             }
         }
 
+        private void Btn_Add_OnClick(object sender, RoutedEventArgs e)
+        {
+            ((PdfFileViewModel)layoutGrid.DataContext).AddFiles();
+        }
+
+        private void Btn_Combine_OnClick(object sender, RoutedEventArgs e)
+        {
+            ((PdfFileViewModel)layoutGrid.DataContext).Combine();
+        }
+
+        private void Btn_About_OnClick(object sender, RoutedEventArgs e)
+        {
+            ((PdfFileViewModel)layoutGrid.DataContext).AboutInformation();
+        }
+
+        private void OnDrop(object sender, DragEventArgs e)
+        {
+            ((PdfFileViewModel)layoutGrid.DataContext).FilesDropped(sender, e);
+        }
+
         private void Btn_Remove_OnClick(object sender, System.Windows.RoutedEventArgs e)
         {
             // With nothing selected the view model is not called.
@@ -109,6 +129,7 @@ namespace PDFCombiner.Views
         private void Dg_pdfFiles_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             SendSelectedItemsToViewModel();
+            ((PdfFileViewModel)layoutGrid.DataContext).UpdateButtonState();
         }
     }
 }
