@@ -280,8 +280,8 @@ namespace PDFCombiner.ViewModels
                         // below.
                         var pdfFile = new PdfFile(filesToAdd[i]);
                         // PdfFiles is bound to the UI and must be changed on the dispatcher
-                        // thread. Queued adds run in the order they were queued, so files keep
-                        // their input order.
+                        // thread. Each add finishes there before the next file is read, so files
+                        // keep their input order and the button state after the loop counts them.
                         if (Application.Current.Dispatcher.CheckAccess())
                         {
                             lock (this.syncObject)
@@ -291,7 +291,7 @@ namespace PDFCombiner.ViewModels
                         }
                         else
                         {
-                            Application.Current.Dispatcher.BeginInvoke(
+                            Application.Current.Dispatcher.Invoke(
                                 (Action)(() =>
                                 {
                                     lock (this.syncObject)
