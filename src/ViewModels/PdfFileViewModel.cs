@@ -318,20 +318,20 @@ namespace PDFCombiner.ViewModels
                 this.progressReporter.StopProgressReporting();
                 if (notAdded.Count > 0)
                 {
-                    var customFrameworkMessageWindow = 
+                    var combinerWarningViewModel = 
                         new CombinerWarningViewModel("Error", "Files:", " have not been added because error occured during files processing.", notAdded);
                     // The warning window must be created on the UI thread, and this method usually
                     // runs on a worker thread.
                     if (Application.Current.Dispatcher.CheckAccess())
                     {
-                        new CombinerWarningWindow(customFrameworkMessageWindow).ShowDialog();
+                        new CombinerWarningWindow(combinerWarningViewModel).ShowDialog();
                     }
                     else
                     {
                         Application.Current.Dispatcher.BeginInvoke(
                                 (Action)(() =>
                                 {
-                                    new CombinerWarningWindow(customFrameworkMessageWindow).ShowDialog();
+                                    new CombinerWarningWindow(combinerWarningViewModel).ShowDialog();
                                 }));
                     }
                 }
@@ -441,21 +441,21 @@ namespace PDFCombiner.ViewModels
 			{
 				// The selection is copied first because removing items from PdfFiles can change
 				// the bound selection list while it is being enumerated.
-				var selectedItem = new List<PdfFile>();
+				var selectedItems = new List<PdfFile>();
 				if (this.SelectedPdfFiles.Count > 0)
 				{
 					foreach (var selectedPdfFile in this.SelectedPdfFiles)
 					{
-						selectedItem.Add(selectedPdfFile);
+						selectedItems.Add(selectedPdfFile);
 					}
 				}
 
                 this.UpdateButtonState(false);
-                if (selectedItem.Count > 0)
+                if (selectedItems.Count > 0)
                 {
-                    for (int i = selectedItem.Count - 1; i >= 0; i--)
+                    for (int i = selectedItems.Count - 1; i >= 0; i--)
                     {
-                        this.PdfFiles.Remove(selectedItem[i]);
+                        this.PdfFiles.Remove(selectedItems[i]);
                     }
                 }
 

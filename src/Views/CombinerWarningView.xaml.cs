@@ -8,10 +8,10 @@ namespace PDFCombiner.Views
         /// <summary>
         /// Supplies the list of failed files; bindings resolve once the context is set.
         /// </summary>
-        public CombinerWarningWindow(CombinerWarningViewModel combinerWarningModelView)
+        public CombinerWarningWindow(CombinerWarningViewModel combinerWarningViewModel)
         {
             InitializeComponent();
-            DataContext = combinerWarningModelView;
+            DataContext = combinerWarningViewModel;
         }
 
         private void CloseClick(object sender, RoutedEventArgs e)
