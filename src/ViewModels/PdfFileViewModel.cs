@@ -233,7 +233,7 @@ namespace PDFCombiner.ViewModels
             bool? result = openFileDialog.ShowDialog();
             // True only when the user confirmed the dialog. On cancel nothing is queued, and the
             // buttons are enabled again straight away.
-            if (result.GetValueOrDefault() && result.HasValue)
+            if (result == true)
             {
                 // The files are read on a separate thread so the window stays responsive while
                 // each PDF is opened.
@@ -292,13 +292,13 @@ namespace PDFCombiner.ViewModels
                         else
                         {
                             Application.Current.Dispatcher.Invoke(
-                                (Action)(() =>
+                                () =>
                                 {
                                     lock (this.syncObject)
                                     {
                                         this.PdfFiles.Add(pdfFile);
                                     }
-                                }));
+                                });
                         }
 
                         // Computed in double so it does not truncate to 0. With 4 files this
@@ -329,10 +329,10 @@ namespace PDFCombiner.ViewModels
                     else
                     {
                         Application.Current.Dispatcher.BeginInvoke(
-                                (Action)(() =>
+                                () =>
                                 {
                                     new CombinerWarningWindow(combinerWarningViewModel).ShowDialog();
-                                }));
+                                });
                     }
                 }
 
@@ -489,7 +489,7 @@ namespace PDFCombiner.ViewModels
             };
 
             bool? result = saveFileDialog.ShowDialog();
-            if (result.GetValueOrDefault() && result.HasValue)
+            if (result == true)
             {
                 string fileName = saveFileDialog.FileName;
                 PdfCombiner pdfCombiner;
@@ -681,7 +681,6 @@ namespace PDFCombiner.ViewModels
                     }
                 }
 
-                string header = headerClicked.Column.Header as string;
                 if (this.lastHeaderClicked != null && this.lastHeaderClicked != headerClicked)
                 {
                     this.lastHeaderClicked.Column.HeaderTemplate = null;
